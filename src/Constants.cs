@@ -62,24 +62,24 @@ namespace LorlaVik
         public static IEnumerable<VolumeUnit> VolumeUnits()
         {
             return ((VolumeUnit[])Enum.GetValues(typeof(VolumeUnit))).Cast<VolumeUnit>()
-                .Where(x => x != VolumeUnit.Null && x != VolumeUnit.Dash);
+                .Where(x => x != VolumeUnit.Unknown && x != VolumeUnit.Dash);
         }
 
         public static IEnumerable<WeightUnit> WeightUnits()
         {
             // Keeps only values above Null, which assumes Null is the lowest value in the enum.
-            return ((WeightUnit[])Enum.GetValues(typeof(WeightUnit))).Cast<WeightUnit>().Where(x => x > WeightUnit.Null);
+            return ((WeightUnit[])Enum.GetValues(typeof(WeightUnit))).Cast<WeightUnit>().Where(x => x > WeightUnit.Unknown);
         }
 
         public static IEnumerable<EachUnit> EachUnits()
         {
-            return ((EachUnit[])Enum.GetValues(typeof(EachUnit))).Cast<EachUnit>().Where(x => x > EachUnit.Null);
+            return ((EachUnit[])Enum.GetValues(typeof(EachUnit))).Cast<EachUnit>().Where(x => x > EachUnit.Unknown);
         }
 
         public static IEnumerable<ComponentAmountDisplayMode> ComponentAmountDisplayModes()
         {
             // Cumulative display is left out of the listed choices.
-            return ((ComponentAmountDisplayMode[])Enum.GetValues(typeof(ComponentAmountDisplayMode))).Cast<ComponentAmountDisplayMode>().Where(x => x != ComponentAmountDisplayMode.Null && x != ComponentAmountDisplayMode.DisplayCumulative);
+            return ((ComponentAmountDisplayMode[])Enum.GetValues(typeof(ComponentAmountDisplayMode))).Cast<ComponentAmountDisplayMode>().Where(x => x != ComponentAmountDisplayMode.Unknown && x != ComponentAmountDisplayMode.DisplayCumulative);
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace LorlaVik
             return decimal.Zero;
         }
 
-        internal static decimal ConvertWeight(decimal weight, WeightUnit fromUnit, WeightUnit toUnit)
+        internal static decimal ConvertWeight(this decimal weight, WeightUnit fromUnit, WeightUnit toUnit)
         {
             if (weight != decimal.Zero)
                 return weight * Ratios.GetRatio(fromUnit, toUnit);
@@ -68,7 +68,7 @@ namespace LorlaVik
                 || (Ratios.IsEachUnit(unit1) && Ratios.IsEachUnit(unit2));
         }
 
-        internal static WeightUnit GetWeightUnit(UnitOfMeasure unit)
+        internal static WeightUnit GetWeightUnit(this UnitOfMeasure unit)
         {
             return Ratios.GetWeightUnit(unit);
         }

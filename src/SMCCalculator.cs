@@ -261,7 +261,7 @@ namespace LorlaVik
             {
                 for (int i = 0; i < _data[0].ValueCount; i++)
                 {
-                    SpectralToleranceType Type = _data[0].IsSpectral ? SpectralToleranceType.Spectral : SpectralToleranceType.Texture;
+                    SpectralToleranceType Type = _data[0].IsSpectral ? SpectralToleranceType.SPECTRAL : SpectralToleranceType.TEXTURE;
                     Angle RequiredAngle = _summation.Keys[angle];
                     // FirstOrDefault returns null when no tolerance matches the type and angle, so
                     // .Tolerance would throw. Each measured angle needs an entry.
@@ -292,7 +292,7 @@ namespace LorlaVik
             {
                 for (int i = 0; i < _data[0].ValueCount; i++)
                 {
-                    SpectralToleranceType Type = _data[0].IsSpectral ? SpectralToleranceType.Spectral : SpectralToleranceType.Texture;
+                    SpectralToleranceType Type = _data[0].IsSpectral ? SpectralToleranceType.SPECTRAL : SpectralToleranceType.TEXTURE;
                     double tolerance = _tolerances.FirstOrDefault(x => x.Type == Type && x.Angle == _summation.Keys[angle]).Tolerance;
                     if (_summation[_summation.Keys[angle]][i].Range > tolerance)
                     {
