@@ -293,7 +293,7 @@ namespace LorlaVik
         public double GetCMCDeltaE(ColorCoordinate Sample)
         {
             // Below L 16 the lightness weight is held at 0.511 instead of the formula.
-            var sl = this.L < 16 ? 0.511 : (0.040970 * this.L / (1 + 0.01765 * this.L));
+            var sl = this.L < 16 ? 0.511 : (0.040975 * this.L / (1 + 0.01765 * this.L));
             var sc = (0.0638 * this.C / (1 + 0.0131 * this.C)) + 0.638;
             double f;
             // The hue band 164..345 uses its own constants for the hue weight f; outside it the
@@ -305,7 +305,7 @@ namespace LorlaVik
             }
             else
             {
-                f = 0.38 + Math.Abs(0.4 * Math.Cos((this.H + 35) * ColorCoordinate.kDegreesToRadiansMultiplier));
+                f = 0.36 + Math.Abs(0.4 * Math.Cos((this.H + 35) * ColorCoordinate.kDegreesToRadiansMultiplier));
             }
 
             // t = sqrt(C^4/(C^4+1900)) blends f in as chroma grows; at C = 0, t = 0 and sh equals

@@ -915,7 +915,7 @@ namespace LorlaVik
                     _reflectanceMeasured[i] = reflectanceData[i];
                     // This is the inverse of the measured-from-internal formula. Results at or
                     // below zero are clamped to 1e-5 so later K/S maths stays finite.
-                    _reflectanceInternal[i] = (reflectanceData[i] - _k1) / ((1.0 - _k1) * (1.0 - _k2) + _k2 * reflectanceData[i]);
+                    _reflectanceInternal[i] = (reflectanceData[i] - _k1) / ((1.0 - _k1) * (1.0 - _k2) + _k2 * (reflectanceData[i] - _k1));
                     if (_reflectanceInternal[i] <= 0) _reflectanceInternal[i] = 0.00001;
                 }
                 
