@@ -174,7 +174,7 @@ namespace LorlaVik
 			if (gamma != lastGamma)
 			{
 				CreateGammaLut(gamma);
-				gamma = lastGamma;
+				lastGamma = gamma;
 			}
 
 
