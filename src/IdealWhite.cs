@@ -30,6 +30,9 @@ namespace LorlaVik
                     case IlluminantType.D65:
                         whiteXYZWeighting = new XYZWeighting(95.047, 100.0, 108.883);
                         break;
+                    case IlluminantType.F2:
+                        whiteXYZWeighting = new XYZWeighting(98.803, 100.0, 55.776);
+                        break;
                 }
             }
             

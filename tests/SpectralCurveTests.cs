@@ -19,10 +19,13 @@ namespace LorlaVik.Tests
         [Fact]
         public void FlatHalfReflectanceIsMidGrey()
         {
-            var grey = new SpectralCurve(Flat(0.5), IlluminantType.D65, ObserverType.TenDegrees).Coordinate;
-            Assert.Equal(50, grey.Y, 6);
-            Assert.Equal(0, grey.A, 3);
-            Assert.Equal(0, grey.B, 3);
+            var curve = new SpectralCurve(Flat(0.5), IlluminantType.D65, ObserverType.TenDegrees);
+            foreach (var grey in new[] { curve.Coordinate, curve.Coordinates(IlluminantType.F2, ObserverType.TwoDegrees) })
+            {
+                Assert.Equal(50, grey.Y, 6);
+                Assert.Equal(0, grey.A, 3);
+                Assert.Equal(0, grey.B, 3);
+            }
         }
 
         [Fact]
