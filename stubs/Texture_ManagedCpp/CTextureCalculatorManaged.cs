@@ -19,7 +19,7 @@ namespace Xrite.Texture_ManagedCpp
         {
             version = "stand-in 1";
             double mean = Y.Average();
-            double deviation = Math.Sqrt(Y.Sum(y => (y - mean) * (y - mean)) / Y.Length);
+            double deviation = Deviation(Y, mean);
             double threshold = mean + 2 * deviation;
             bool[] bright = Y.Select(y => y > threshold).ToArray();
 
@@ -38,10 +38,15 @@ namespace Xrite.Texture_ManagedCpp
                 double[] background = Y.Where((y, i) => !bright[i]).ToArray();
                 double backgroundMean = background.Average();
                 simpleCoarseness = 10 * deviation / mean;
-                backgroundCoarseness = 10 * Math.Sqrt(background.Sum(y => (y - backgroundMean) * (y - backgroundMean)) / background.Length) / backgroundMean;
+                backgroundCoarseness = 10 * Deviation(background, backgroundMean) / backgroundMean;
                 // Neighbours in scan order: mostly the same line.
                 directionalCoarseness = 10 * Enumerable.Range(1, Y.Length - 1).Average(i => Math.Abs(Y[i] - Y[i - 1])) / mean;
             }
+        }
+
+        static double Deviation(double[] values, double mean)
+        {
+            return Math.Sqrt(values.Sum(v => (v - mean) * (v - mean)) / values.Length);
         }
     }
 }
