@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Windows.Media;
 
 namespace LorlaVik
@@ -82,11 +83,11 @@ namespace LorlaVik
         }
 
         /// <summary>
-        /// Built on first use and not locked, so two threads may each build it; both build the same
-        /// contents.
+        /// Built on first use; the getter is synchronized, so no thread sees it half built.
         /// </summary>
         private static Dictionary<Angle, int> AngleLookup
         {
+            [MethodImpl(MethodImplOptions.Synchronized)]
             get
             {
                 if (ColorCoordinate._angleLookup == null)

@@ -143,10 +143,12 @@ namespace LorlaVik
             }
             else
             {
-                // Pairs that are neither weight nor volume reach the volume branch, where what
+                // Pairs that are neither weight nor each reach the volume branch, where what
                 // happens depends on how GetVolumeUnit handles them.
                 if (Units.IsWeightUnit(fromUnit) && Units.IsWeightUnit(toUnit))
                     return ConvertWeight(amount, GetWeightUnit(fromUnit), GetWeightUnit(toUnit));
+                else if (Units.IsEachUnit(fromUnit) && Units.IsEachUnit(toUnit))
+                    return ConvertEach(amount, GetEachUnit(fromUnit), GetEachUnit(toUnit));
                 else
                     return ConvertVolume(amount, GetVolumeUnit(fromUnit), GetVolumeUnit(toUnit));
             }

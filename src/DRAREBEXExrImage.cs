@@ -200,6 +200,7 @@ namespace LorlaVik
 							graphics.DrawImage(bmp, destRect, 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel, wrapMode);
 						}
 					}
+					bmp.Dispose();
 
 					thumbnails.Add((Bitmap)imgThumbnail);
 				}

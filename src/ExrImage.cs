@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -340,7 +341,7 @@ namespace LorlaVik
 
 					string dllFile = Path.Combine(dllDirectory, "Texture_ManagedCpp.dll");
 
-					Assembly dll = Assembly.LoadFile(dllFile);
+					Assembly dll = File.Exists(dllFile) ? Assembly.LoadFile(dllFile) : null;
 
 					if (dll != null)
 					{
@@ -627,7 +628,7 @@ namespace LorlaVik
 
 			try
 			{
-				ExposureTimes = Array.ConvertAll(splitted, (s => double.Parse(s)));
+				ExposureTimes = Array.ConvertAll(splitted, (s => double.Parse(s, CultureInfo.InvariantCulture)));
 			}
 			catch (Exception)
 			{

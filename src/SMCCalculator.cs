@@ -74,9 +74,8 @@ namespace LorlaVik
                         _criticalValueSpectral.Add(8, 3.355);
                         _criticalValueSpectral.Add(9, 3.25);
                     }
-                    // The table is keyed by N - 2, so N must be between 3 and 11. Any other count
-                    // throws KeyNotFoundException.
-                    result = _criticalValueSpectral[N - 2];
+                    // The table is keyed by N - 2 and ends at N = 11; larger counts use its last value.
+                    result = _criticalValueSpectral[Math.Min(N - 2, 9)];
                 }
                  else
                 {
@@ -93,7 +92,7 @@ namespace LorlaVik
                         _criticalValueTexture.Add(8, 4.501);
                         _criticalValueTexture.Add(9, 4.297);
                     }
-                    result = _criticalValueTexture[N - 2];
+                    result = _criticalValueTexture[Math.Min(N - 2, 9)];
                 }
                     // Turns the tabulated t value into the Grubbs threshold: G = ((N - 1) /
                     // sqrt(N)) * sqrt(t² / (N - 2 + t²)). For example, at N = 5 spectral, t =
@@ -491,9 +490,9 @@ namespace LorlaVik
             // For spectral data that is more than 3.1 votes, so at least 4.
             if (maxVal <= (double)_data[0].ValueCount * .1)
             {
-                // Returning to CalculateSMC can loop back here. The cycle ends because each pass
-                // either drops a reading or ends at GetAverageSpectral.
-                return CalculateSMC(ref tryAgain);
+                // No reading is to blame, so none is dropped: the readings are averaged and the
+                // caller is told the variation is too high.
+                return BypassGrubbsTest(ref tryAgain);
             }
             // At least three readings are always kept. Below that, the range check is left to
             // BypassGrubbsTest, which only raises tryAgain.
@@ -545,7 +544,7 @@ namespace LorlaVik
             if (_measurements[0].Texture != null && _measurements[0].Texture.Count > 0)
             {
                 SetValues();
-                TextureValues Texture = (TextureValues)PerformGrubbsTest(ref tryAgain);
+                TextureValues Texture = (TextureValues)(_measurements.Count >= 3 ? PerformGrubbsTest(ref tryAgain) : BypassGrubbsTest(ref tryAgain));
                 result = new SpectroMeasurement(_measurements[0].SpectroModel, _measurements[0].SpectroSerialNumber, _measurements[0].SpectroJobName, _measurements[0].DateMeasured, _measurements[0].DateUploaded, Spectral, Texture);
             }
             else

@@ -384,7 +384,7 @@ namespace LorlaVik
         public string ToString(int decimalPlaces, bool round = true, bool showUnits = true, bool unitFullName = false, bool fixedDecimalPlaces = true)
         {
             // Use Math.Round to properly deal with midpoint rounding AwayFromZero, working around the .net bug that effects ToString()
-            var roundedAmount = round ? Math.Round(Amount, decimalPlaces, MidpointRounding.AwayFromZero) : Math.Truncate(Amount);
+            var roundedAmount = round ? Math.Round(Amount, decimalPlaces, MidpointRounding.AwayFromZero) : Math.Truncate(Amount * (decimal)Math.Pow(10, decimalPlaces)) / (decimal)Math.Pow(10, decimalPlaces);
             return string.Format($"{{0:0{(decimalPlaces > 0 ? $".{string.Join("", Enumerable.Repeat(fixedDecimalPlaces ? "0" : "#", decimalPlaces))}" : "")}}}{(showUnits ? " {1}" : "")}", roundedAmount, unitFullName ? (Unit.GetDescription()) : (Unit.GetAbbreviation()));
         }
 

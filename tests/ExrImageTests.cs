@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xrite.Texture_ManagedCpp;
@@ -32,6 +33,17 @@ namespace LorlaVik.Tests
             Assert.Equal("4.5", image.DriverVersion);
             Assert.Equal(new DateTime(2025, 3, 6, 8, 5, 6), image.CalibrationCreationDate);
             Assert.Equal(new[] { 0.5, 2 }, image.ExposureTimes);
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                // The file writes its times with a dot whatever the reader's culture.
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal(new[] { 0.5, 2 }, new ExrImage(ExrFile.Build(Pixels, matrix: Matrix)).ExposureTimes);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             Assert.Equal(Pixels.SelectMany(line => line).Select(v => (double)v).ToArray(), image.HDRData);
 
             double[] x, y, z;
@@ -117,6 +129,35 @@ namespace LorlaVik.Tests
                 Assert.Equal(illumination == "Diffuse", simple > 0);
                 Assert.Equal(illumination != "Diffuse", area > 0);
             }
+        }
+
+        [Fact]
+        public void TextureParametersAreRefusedWithoutTheCalculator()
+        {
+            // A program folder that holds the library but no Texture_ManagedCpp.dll.
+            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            foreach (var assembly in new[] { typeof(ExrImage).Assembly, typeof(ExrImageTests).Assembly })
+                File.Copy(assembly.Location, Path.Combine(folder, Path.GetFileName(assembly.Location)));
+            var domain = AppDomain.CreateDomain("without calculator", null, new AppDomainSetup { ApplicationBase = folder });
+            try
+            {
+                domain.DoCallBack(GetTextureParameterInThisDomain);
+                Assert.Equal(false, domain.GetData("result"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        static void GetTextureParameterInThisDomain()
+        {
+            string version = null;
+            double simple = 0, background = 0, directional = 0, area = 0, intensity = 0, grade = 0, density = 0;
+            var image = new ExrImage(ExrFile.Build(Pixels, matrix: Matrix));
+            AppDomain.CurrentDomain.SetData("result", image.GetTextureParameter(ref version, ref simple, ref background, ref directional, ref area, ref intensity, ref grade, ref density));
         }
 
         [Fact]

@@ -22,13 +22,13 @@ namespace LorlaVik.Tests
             return new[] { 3.0, 2.0, 1.0, 3.0, 10.0, 5.0, 4.0 }.Select(v => v + angle).ToArray();
         }
 
-        static SpectroMeasurement Reading(double scale, bool withTexture)
+        static SpectroMeasurement Reading(double scale, bool withTexture, Func<int, int, double> offset = null)
         {
             var spectral = new SpectralCurves();
             var texture = new TextureValues();
             for (int a = 0; a < Angles.Length; a++)
             {
-                spectral.Add(Angles[a], new SpectralCurve(BaseCurve(a).Select(r => r * scale).ToArray(), IlluminantType.D65, ObserverType.TenDegrees));
+                spectral.Add(Angles[a], new SpectralCurve(BaseCurve(a).Select((r, i) => r * scale + (offset == null ? 0 : offset(a, i))).ToArray(), IlluminantType.D65, ObserverType.TenDegrees));
                 var t = BaseTexture(a).Select(v => v * scale).ToArray();
                 texture.Add(Angles[a], new TextureValue(t[5], t[6], t[0], t[1], t[4], t[3], t[2]));
             }
@@ -85,6 +85,36 @@ namespace LorlaVik.Tests
             Assert.True(tryAgain);
             Assert.Null(smc.Texture);
             Assert.Equal(BaseCurve(1)[30], smc.Spectral[Angle.ang45as45].ReflectanceMeasured[30], 9);
+        }
+
+        [Fact]
+        public void RangeFaultsSpreadOverAllReadingsAreAveragedAndAskedAgain()
+        {
+            // In 15 cells of the first angle the five readings differ by up to 0.08, and each reading
+            // is the lowest in three of them, so no reading collects enough votes to be left out.
+            var readings = Enumerable.Range(0, 5).Select(k => Reading(1, false, (a, i) => a == 0 && i < 15 ? 0.02 * ((k + i) % 5) : 0)).ToList();
+            bool tryAgain = false;
+
+            var smc = new SMCCalculator(readings, Tolerances()).GetSMC(ref tryAgain);
+
+            Assert.True(tryAgain);
+            Assert.Equal(BaseCurve(0)[0] + 0.04, smc.Spectral[Angles[0]].ReflectanceMeasured[0], 9);
+        }
+
+        [Fact]
+        public void TwoOrTwelveReadingsWithTextureAreAveraged()
+        {
+            foreach (var count in new[] { 2, 12 })
+            {
+                var readings = Enumerable.Range(0, count).Select(k => Reading(1 + 0.001 * (k % 2), true)).ToList();
+                bool tryAgain = true;
+
+                var smc = new SMCCalculator(readings, Tolerances()).GetSMC(ref tryAgain);
+
+                Assert.False(tryAgain);
+                Assert.Equal(BaseCurve(1)[30] * 1.0005, smc.Spectral[Angle.ang45as45].ReflectanceMeasured[30], 9);
+                Assert.Equal(Angles, smc.Texture.Keys.ToArray());
+            }
         }
     }
 }

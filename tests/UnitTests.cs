@@ -19,6 +19,7 @@ namespace LorlaVik.Tests
             Assert.Equal(8.320368m, Math.Round(pounds, 6));
             var gallons = Conversions.ConvertUnitOfMeasure(pounds, UnitOfMeasure.WeightUnitPounds, UnitOfMeasure.VolumeUnitGallons, water.Amount, water.WeightUnit, water.VolumeUnit);
             Assert.Equal(1m, Math.Round(gallons, 12));
+            Assert.Equal(12m, Conversions.ConvertUnitOfMeasure(1m, UnitOfMeasure.EachUnitDozen, UnitOfMeasure.EachUnitEach, water.Amount, water.WeightUnit, water.VolumeUnit));
 
             Assert.Throws<NotSupportedException>(() => Units.ConvertUnitOfMeasure(1m, UnitOfMeasure.WeightUnitGrams, UnitOfMeasure.VolumeUnitLiters));
         }
