@@ -73,7 +73,7 @@ namespace LorlaVik
 			Array.Sort(luminosityValueArray);
 			_maxLuminosity = luminosityValueArray[luminosityValueArray.Length - 1];
 			_minLuminosity = luminosityValueArray[0];
-			_ninetyPercentileLuminosity = luminosityValueArray[Int32.Parse((Math.Round((luminosityValueArray.Length - 1) * 0.9)).ToString())];
+			_ninetyPercentileLuminosity = luminosityValueArray[(int)Math.Round((luminosityValueArray.Length - 1) * 0.9)];
 		}
 
 		public static List<Bitmap> GetRGBThumbnails(List<DRAREBEXExrImage> images)
@@ -82,8 +82,6 @@ namespace LorlaVik
 			double minLuminosity = 1000;
 			double maxLuminosity = 0;
 			double avgMinLuminosity = 0;
-			int imageWidth = 93;
-			int imageHeight = 72;
 			if (images.Count == 5)
 			{
 				for (int i = 0; i < 5; i++)
@@ -96,106 +94,107 @@ namespace LorlaVik
 				}
 				
 				avgMinLuminosity = avgMinLuminosity / 5;
-				double nextDoubleOrdinal = 100.0 / Math.Exp(Math.Pow(maxLuminosity, images[4].ninetyPercentileLuminosity+minLuminosity+avgMinLuminosity));
+				double luminosityScore = 100.0 / Math.Exp(Math.Pow(maxLuminosity, images[4].ninetyPercentileLuminosity+minLuminosity+avgMinLuminosity));
 				for (int i = 0; i < images.Count; i++)
 				{
 					ExrImage img = images[i];
+					Angle angle = Angle.ang15asNeg45 + i;
 					float gamma;
 
 					Bitmap bmp = null;
-					float i_thumbBrightness = 0.0f;
-					float i_thumbContrast = 0.0f;
+					float thumbBrightness = 0.0f;
+					float thumbContrast = 0.0f;
 
 					// #2902 added handling for special cases
-					if (nextDoubleOrdinal < 0.05)
+					if (luminosityScore < 0.05)
 					{
 						gamma = 5.2f;
-						if (i + 43 == 43 || i + 43 == 46)
+						if (angle == Angle.ang15asNeg45 || angle == Angle.ang15as45)
 						{
-							i_thumbBrightness = 0.75f;
-							i_thumbContrast = 1.25f;
+							thumbBrightness = 0.75f;
+							thumbContrast = 1.25f;
 						}
-						else if (i + 43 == 44 || i + 43 == 45)
+						else if (angle == Angle.ang15asNeg15 || angle == Angle.ang15as15)
 						{
 							gamma = 4.2f;
-							i_thumbBrightness = 0.6f;
-							i_thumbContrast = 1.2f;
+							thumbBrightness = 0.6f;
+							thumbContrast = 1.2f;
 						}
-						else if (i + 43 == 47)
+						else if (angle == Angle.ang15as80)
 						{
-							i_thumbBrightness = 0.9f;
-							i_thumbContrast = 1.3f;
+							thumbBrightness = 0.9f;
+							thumbContrast = 1.3f;
 						}
 					}
-					else if (nextDoubleOrdinal < 0.6)
+					else if (luminosityScore < 0.6)
 					{
 						gamma = 4.2f;
-						if (i + 43 == 43 || i + 43 == 46)
+						if (angle == Angle.ang15asNeg45 || angle == Angle.ang15as45)
 						{
-							i_thumbBrightness = 0.65f;
-							i_thumbContrast = 1.10f;
+							thumbBrightness = 0.65f;
+							thumbContrast = 1.10f;
 						}
-						else if (i + 43 == 44 || i + 43 == 45)
+						else if (angle == Angle.ang15asNeg15 || angle == Angle.ang15as15)
 						{
-							i_thumbBrightness = 0.35f;
-							i_thumbContrast = 1.15f;
+							thumbBrightness = 0.35f;
+							thumbContrast = 1.15f;
 						}
-						else if (i + 43 == 47)
+						else if (angle == Angle.ang15as80)
 						{
-							i_thumbBrightness = 1.0f;
-							i_thumbContrast = 1.05f;
+							thumbBrightness = 1.0f;
+							thumbContrast = 1.05f;
 						}
 					}
-					else if (nextDoubleOrdinal < 3.2)
+					else if (luminosityScore < 3.2)
 					{
 						gamma = 3.7f;
-						if (i + 43 == 43 || i + 43 == 46)
+						if (angle == Angle.ang15asNeg45 || angle == Angle.ang15as45)
 						{
-							i_thumbBrightness = 0.75f;
-							i_thumbContrast = 1.18f;
+							thumbBrightness = 0.75f;
+							thumbContrast = 1.18f;
 						}
-						else if (i + 43 == 44 || i + 43 == 45)
+						else if (angle == Angle.ang15asNeg15 || angle == Angle.ang15as15)
 						{
-							i_thumbBrightness = 0.35f;
-							i_thumbContrast = 1.17f;
+							thumbBrightness = 0.35f;
+							thumbContrast = 1.17f;
 						}
-						else if (i + 43 == 47)
+						else if (angle == Angle.ang15as80)
 						{
-							i_thumbBrightness = 1.0f;
-							i_thumbContrast = 1.2f;
+							thumbBrightness = 1.0f;
+							thumbContrast = 1.2f;
 						}
 					}
 					else
 					{
 						gamma = 3.2f;
-						if (i + 43 == 43 || i + 43 == 46)
+						if (angle == Angle.ang15asNeg45 || angle == Angle.ang15as45)
 						{
-							i_thumbBrightness = 0.65f;
-							i_thumbContrast = 1.25f;
+							thumbBrightness = 0.65f;
+							thumbContrast = 1.25f;
 						}
-						else if (i + 43 == 44 || i + 43 == 45)
+						else if (angle == Angle.ang15asNeg15 || angle == Angle.ang15as15)
 						{
-							i_thumbBrightness = 0.35f;
-							i_thumbContrast = 1.20f;
+							thumbBrightness = 0.35f;
+							thumbContrast = 1.20f;
 						}
-						else if (i + 43 == 47)
+						else if (angle == Angle.ang15as80)
 						{
-							i_thumbBrightness = 1.0f;
-							i_thumbContrast = 1.30f;
+							thumbBrightness = 1.0f;
+							thumbContrast = 1.30f;
 						}
 					}
 
-					img.GetAsRGBImage(out bmp, i_thumbBrightness, i_thumbContrast, gamma);
+					img.GetAsRGBImage(out bmp, thumbBrightness, thumbContrast, gamma);
 
 					//Resize the RGB image to toggle it to an 93 px x 72 px image
-					System.Drawing.Image imgThumbnail = new Bitmap(imageWidth, imageHeight);
+					System.Drawing.Image imgThumbnail = new Bitmap(Constants.THUMBNAIL_WIDTH, Constants.THUMBNAIL_HEIGHT);
 
 					using (Graphics graphics = Graphics.FromImage(imgThumbnail))
 					{
 						graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
 						using (ImageAttributes wrapMode = new ImageAttributes())
 						{
-							Rectangle destRect = new Rectangle(0, 0, imageWidth, imageHeight);
+							Rectangle destRect = new Rectangle(0, 0, Constants.THUMBNAIL_WIDTH, Constants.THUMBNAIL_HEIGHT);
 							wrapMode.SetWrapMode(System.Drawing.Drawing2D.WrapMode.TileFlipXY);
 							graphics.DrawImage(bmp, destRect, 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel, wrapMode);
 						}
