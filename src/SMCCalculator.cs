@@ -97,8 +97,8 @@ namespace LorlaVik
                     // Turns the tabulated t value into the Grubbs threshold: G = ((N - 1) /
                     // sqrt(N)) * sqrt(t² / (N - 2 + t²)). For example, at N = 5 spectral, t =
                     // 5.841, t² ≈ 34.12 and G ≈ (4 / 2.236) * sqrt(34.12 / 37.12) ≈ 1.715.
-                    return ((double)(N - 1) / Math.Sqrt((double)N))
-                                   * Math.Sqrt(Math.Pow(result, 2) / ((double)(N - 2) + Math.Pow(result, 2)));
+                    return ((N - 1) / Math.Sqrt(N))
+                                   * Math.Sqrt(Math.Pow(result, 2) / (N - 2 + Math.Pow(result, 2)));
               
             }
            
@@ -143,8 +143,7 @@ namespace LorlaVik
 
             // The spread is measured about the median rather than the mean and divided by N, so it
             // is not the usual sample standard deviation. Outliers pull it less.
-            double result = Math.Sqrt(runningTotal / IncludedCount);
-             return result;
+            return Math.Sqrt(runningTotal / IncludedCount);
         }
 
         private double GetRange(Angle angle, int itemIndex)
@@ -167,8 +166,7 @@ namespace LorlaVik
                 }
             }
 
-            double result = max - min;
-            return result;
+            return max - min;
         }
 
        
@@ -236,7 +234,7 @@ namespace LorlaVik
             // A reading is dropped when its outlier cells exceed a share of all angle-by-item
             // cells: 10% for spectral and 30% for texture. With 3 angles × 31 values, that means
             // more than 9.3 cells.
-            if ((decimal)outlierCount > c * (decimal)suspect.Angles.Count * (decimal)_data[0].ValueCount)
+            if (outlierCount > c * suspect.Angles.Count * _data[0].ValueCount)
             {
                 // Statistics must be rebuilt after each exclusion, because every later test reads
                 // _summation.
@@ -371,7 +369,7 @@ namespace LorlaVik
 
                     // The argument order follows the TextureValue constructor, not item order. The
                     // GetSMCValue switch maps indexes 0 to 6 to fields.
-                    TextureValue result2 = new TextureValue(
+                    TextureValue closestTexture = new TextureValue(
                         closestValue.GetSMCValue(_summation.Keys[angle], 5),
                         closestValue.GetSMCValue(_summation.Keys[angle], 6),
                         closestValue.GetSMCValue(_summation.Keys[angle], 0),
@@ -379,8 +377,8 @@ namespace LorlaVik
                         closestValue.GetSMCValue(_summation.Keys[angle], 4),
                         closestValue.GetSMCValue(_summation.Keys[angle], 3),
                         closestValue.GetSMCValue(_summation.Keys[angle], 2));
-                    result2.EXRData = closestValue.Reading.Texture[_summation.Keys[angle]].EXRData;
-                    smcvalues.Add(_summation.Keys[angle], result2);
+                    closestTexture.EXRData = closestValue.Reading.Texture[_summation.Keys[angle]].EXRData;
+                    smcvalues.Add(_summation.Keys[angle], closestTexture);
                 }
                 result = smcvalues;
             }
@@ -390,7 +388,7 @@ namespace LorlaVik
 
         private object RemoveBadHueAngles(ref bool tryAgain)
         {
-            double anomoly = 0;
+            double anomaly = 0;
             SMCData toRemove = null;
             List<double> hues = new List<double>();
             for (int i = 0; i < _data.Count; i++)
@@ -421,9 +419,9 @@ namespace LorlaVik
                     else if (median < 20 && _data[i].Hue >= 340) an = Math.Abs(_data[i].Hue - 360 - median);
                     else an = Math.Abs(_data[i].Hue - median);
 
-                    if (an > anomoly)
+                    if (an > anomaly)
                     {
-                        anomoly = an;
+                        anomaly = an;
                         toRemove = _data[i];
                     }
                 }
@@ -434,7 +432,7 @@ namespace LorlaVik
             {
                 return BypassGrubbsTest(ref tryAgain);
             }
-            else if (anomoly > 5)
+            else if (anomaly > 5)
             {
                 toRemove.IsIncluded = false;
                 SetValues();
@@ -488,7 +486,7 @@ namespace LorlaVik
             }
             // Culling happens only when one reading collects more than 10% of ValueCount votes.
             // For spectral data that is more than 3.1 votes, so at least 4.
-            if (maxVal <= (double)_data[0].ValueCount * .1)
+            if (maxVal <= _data[0].ValueCount * .1)
             {
                 // No reading is to blame, so none is dropped: the readings are averaged and the
                 // caller is told the variation is too high.
@@ -620,7 +618,7 @@ namespace LorlaVik
                 {
                     // 31 spectral values are read per angle. Texture has seven named items, whose
                     // order is fixed by the switch in GetSMCValue.
-                    return 31;
+                    return Constants.SPECTRAL_WAVELENGTH_COUNT;
                 }
                 else return 7;
             }
