@@ -15,9 +15,9 @@ namespace LorlaVik
 
         private const double kRadiansToDegreesMultiplier = 57.29577951308232;
 
-        private const double kCMCFactorValueOne = 2;
+        private const double kCMCLightnessFactor = 2;
 
-        private const double kCMCFactorValueTwo = 1;
+        private const double kCMCChromaFactor = 1;
 
         private static Dictionary<Angle, int> _angleLookup;
 
@@ -173,9 +173,9 @@ namespace LorlaVik
                     // Reading Y here when the object was built from Lab or LCh would call back
                     // into L; L is only computed when it was not supplied, which means the source
                     // was XYZ.
-                    var yWighted = this.Y / IdealWhite.getIdealWhiteXYZWeighting(this._illum, this._observer)
+                    var yWeighted = this.Y / IdealWhite.getIdealWhiteXYZWeighting(this._illum, this._observer)
                                        .YWeighting;
-                    var fY = yWighted > 0.008856 ? Math.Pow(yWighted, 1d / 3d) : 7.787 * yWighted + 16d / 116d;
+                    var fY = yWeighted > 0.008856 ? Math.Pow(yWeighted, 1d / 3d) : 7.787 * yWeighted + 16d / 116d;
                     this._l = 116 * fY - 16;
                 }
 
@@ -196,11 +196,11 @@ namespace LorlaVik
                     {
                         var xWeighted = this.X / IdealWhite.getIdealWhiteXYZWeighting(this._illum, this._observer)
                                             .XWeighting;
-                        var yWighted = this.Y / IdealWhite.getIdealWhiteXYZWeighting(this._illum, this._observer)
+                        var yWeighted = this.Y / IdealWhite.getIdealWhiteXYZWeighting(this._illum, this._observer)
                                            .YWeighting;
 
                         var fX = xWeighted > 0.008856 ? Math.Pow(xWeighted, 1d / 3d) : 7.787 * xWeighted + 16d / 116d;
-                        var fY = yWighted > 0.008856 ? Math.Pow(yWighted, 1d / 3d) : 7.787 * yWighted + 16d / 116d;
+                        var fY = yWeighted > 0.008856 ? Math.Pow(yWeighted, 1d / 3d) : 7.787 * yWeighted + 16d / 116d;
 
                         this._a = 500 * (fX - fY);
                     }
@@ -223,12 +223,12 @@ namespace LorlaVik
                 {
                     if (this._z != double.MinValue && this._x != double.MinValue && this._y != double.MinValue)
                     {
-                        var yWighted = this.Y / IdealWhite.getIdealWhiteXYZWeighting(this._illum, this._observer)
+                        var yWeighted = this.Y / IdealWhite.getIdealWhiteXYZWeighting(this._illum, this._observer)
                                            .YWeighting;
                         var zWeighted = this.Z / IdealWhite.getIdealWhiteXYZWeighting(this._illum, this._observer)
                                             .ZWeighting;
 
-                        var fY = yWighted > 0.008856 ? Math.Pow(yWighted, 1d / 3d) : 7.787 * yWighted + 16d / 116d;
+                        var fY = yWeighted > 0.008856 ? Math.Pow(yWeighted, 1d / 3d) : 7.787 * yWeighted + 16d / 116d;
                         var fZ = zWeighted > 0.008856 ? Math.Pow(zWeighted, 1d / 3d) : 7.787 * zWeighted + 16d / 116d;
 
                         this._b = 200 * (fY - fZ);
@@ -314,8 +314,8 @@ namespace LorlaVik
             var t = Math.Pow(Math.Pow(this.C, 4) / (Math.Pow(this.C, 4) + 1900), 0.5);
             var sh = sc * (f * t + 1 - t);
 
-            var part1 = Math.Pow(this.GetDeltaL(Sample) / (ColorCoordinate.kCMCFactorValueOne * sl), 2);
-            var part2 = Math.Pow(this.GetDeltaC(Sample) / (ColorCoordinate.kCMCFactorValueTwo * sc), 2);
+            var part1 = Math.Pow(this.GetDeltaL(Sample) / (ColorCoordinate.kCMCLightnessFactor * sl), 2);
+            var part2 = Math.Pow(this.GetDeltaC(Sample) / (ColorCoordinate.kCMCChromaFactor * sc), 2);
             var part3 = Math.Pow(this.GetDeltaH(Sample) / sh, 2);
 
             return Math.Sqrt(part1 + part2 + part3);
@@ -357,9 +357,6 @@ namespace LorlaVik
                 CoordinateType.LAB,
                 IlluminantType.D65,
                 ObserverType.TenDegrees);
-
-            var cPrime1 = aPrime1.A;
-            var cPrime2 = aPrime2.A;
 
             var dCprime = aPrime1.GetDeltaC(aPrime2);
 
@@ -470,8 +467,6 @@ namespace LorlaVik
 
         public Color GetRGBColor()
         {
-            Color result = new Color();
-
             // Linear XYZ to sRGB matrix; it expects XYZ on a 0..1 scale, hence the division by 100
             // below.
             double[,] transformationMatrix = {
