@@ -47,8 +47,7 @@ namespace LorlaVik
 		/// <returns>Equals</returns>
 		public bool Equals(DensityAmount other)
 		{
-			var a = this == other;
-			return a;
+			return this == other;
 		}
 
 		/// <summary>

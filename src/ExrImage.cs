@@ -300,16 +300,15 @@ namespace LorlaVik
 				// Call into the Texture library through its managed wrapper
 				bool isFlop = !Illumination.ToLower().Contains("diffuse");
 
-				Type textureCalculator = TextureCalculatorType;
-				object theClass = Activator.CreateInstance(TextureCalculatorType);
+				object calculator = Activator.CreateInstance(TextureCalculatorType);
 
 				try
 				{
-					MethodInfo methodInfo = textureCalculator.GetMethod("calculateTextureParameter4");
+					MethodInfo methodInfo = TextureCalculatorType.GetMethod("calculateTextureParameter4");
 					object[] args = new object[] { X, Y, Z, isFlop, version, simpleCoarseness, backgroundCoarseness, directionalCoarseness, sparkleArea, sparkleIntensity, sparkleGrade, sparkleDensity };
 
 					// Do the DLL call
-					methodInfo.Invoke(theClass, args);
+					methodInfo.Invoke(calculator, args);
 
 					version = args[4] as string;
 					simpleCoarseness = (double) args[5];
@@ -488,9 +487,7 @@ namespace LorlaVik
 		/// <returns>Int value</returns>
 		private int ParseInt(int offset)
 		{
-			int value = BitConverter.ToInt32(Data, offset);
-
-			return value;
+			return BitConverter.ToInt32(Data, offset);
 		}
 
 		/// <summary>
@@ -501,9 +498,7 @@ namespace LorlaVik
 		/// <returns>string</returns>
 		private string ParseString(int offset, int length)
 		{
-			string value = Encoding.UTF8.GetString(Data, offset, length);
-
-			return value;
+			return Encoding.UTF8.GetString(Data, offset, length);
 		}
 
 		/// <summary>
@@ -522,8 +517,7 @@ namespace LorlaVik
 				bytes.Add(Data[currentOffset]);
 				currentOffset++;
 			}
-			string value = Encoding.UTF8.GetString(bytes.ToArray());
-			return value;
+			return Encoding.UTF8.GetString(bytes.ToArray());
 		}
 
 		/// <summary>
